@@ -58,7 +58,7 @@ public class AdsHeyzap : MonoBehaviour {
 		}
 	}
 
-	void ShowBanner(){
+	public void ShowBanner(){
 		// You can also specify positions and offsets
 		Heyzap.HZBannerAd.ShowWithOptions(new Heyzap.HZBannerShowOptions{
 			Position = "top"
