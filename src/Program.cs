@@ -32,22 +32,26 @@ public static class Program {
 		float seconds;
 		KeyCode key;
 		if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
-			for (int i = 0; i < Math.Round(seconds / frameTime) && !EngineHost.quit; i++) {
-				EngineHost.Frame(frameTime);
-			}
-			return;
-		}
-		if (words.Length == 1 && words[0] == "tap") {
+			Wait(seconds);
+		} else if (words.Length == 1 && words[0] == "tap") {
 			EngineHost.PressMouse(0);
+			EngineHost.Frame(frameTime);
 		} else if (words.Length == 2 && words[0] == "key" && Enum.TryParse(words[1], out key)) {
 			EngineHost.PressKey(key);
+			EngineHost.Frame(frameTime);
 		} else if (words.Length == 2 && words[0] == "click") {
+			// A click lets the screens settle for 0.1 s, as no finger taps twice within a frame.
 			EngineHost.Click(words[1]);
+			Wait(0.1f);
 		} else {
 			Console.WriteLine("Commands: wait SECONDS, tap, key Space, key Escape, click NAME");
-			return;
 		}
-		EngineHost.Frame(frameTime);
+	}
+
+	static void Wait (float seconds) {
+		for (int i = 0; i < Math.Round(seconds / frameTime) && !EngineHost.quit; i++) {
+			EngineHost.Frame(frameTime);
+		}
 	}
 
 	/// <summary>
