@@ -15,6 +15,7 @@ public static class Program {
 	public static void Main () {
 		Scenes.Register();
 		SceneManager.LoadScene("00-Loading");
+		Console.WriteLine(Status());
 		string line;
 		while (!EngineHost.quit && (line = Console.ReadLine()) != null) {
 			if (line.Trim().Length > 0) {

@@ -85,7 +85,7 @@ namespace UnityEngine
 			foreach (var timer in timers.Where(t => t.Key <= realTime).ToList())
 			{
 				timers.Remove(timer);
-				timer.Value();
+				Safely(timer.Value);
 			}
 			RunCoroutines(false);
 			RunTriggers();
@@ -112,11 +112,24 @@ namespace UnityEngine
 				UI.Button button = go.GetComponent<UI.Button>();
 				if (go.name == name && go.activeInHierarchy && button != null && button.interactable)
 				{
-					button.onClick.Invoke();
+					Safely(button.onClick.Invoke);
 					return;
 				}
 			}
 			Debug.LogWarning("No active button named " + name);
+		}
+
+		// An exception in the game's code is logged, as the engine does, and the frame goes on.
+		static void Safely(Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Debug.LogError(e);
+			}
 		}
 
 		// Wakes (Awake, then OnEnable) and sleeps the behaviours of an object and, when deep, of its children.
@@ -172,16 +185,8 @@ namespace UnityEngine
 		internal static void Step(Coroutine c)
 		{
 			c.frame = frame;
-			bool more;
-			try
-			{
-				more = c.routine.MoveNext();
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e);
-				more = false;
-			}
+			bool more = false;
+			Safely(() => more = c.routine.MoveNext());
 			if (!more)
 			{
 				coroutines.Remove(c);
