@@ -64,22 +64,13 @@ namespace Heyzap
 
 		public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
 
-		public static void Fetch()
-		{
-			loaded = !noFill;
-			listener?.Invoke(loaded ? "available" : "fetch_failed", "");
-		}
+		public static void Fetch() { loaded = !noFill; }
 
 		public static bool IsAvailable() { return loaded; }
 
 		/// <summary>The whole video is watched.</summary>
 		public static void Show()
 		{
-			if (!loaded)
-			{
-				listener?.Invoke("failed", "");
-				return;
-			}
 			loaded = false;
 			Debug.Log("Heyzap: rewarded video watched");
 			listener?.Invoke("show", "");
