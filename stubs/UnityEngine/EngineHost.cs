@@ -73,11 +73,11 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			key = nextKey; mouse = nextMouse; nextKey = null; nextMouse = false;
 			if (nextButton != null) PressButton();
-			foreach (MonoBehaviour b in Live())
+			foreach (MonoBehaviour b in Behaviours())
 			{
 				if (b.live && !b.started) { b.started = true; b.Send("Start"); }
 			}
-			foreach (MonoBehaviour b in Live())
+			foreach (MonoBehaviour b in Behaviours())
 			{
 				if (b.live && b.started) b.Send("Update");
 			}
@@ -98,9 +98,9 @@ namespace UnityEngine
 			if (pendingScene != null) LoadPendingScene();
 		}
 
-		static IEnumerable<MonoBehaviour> Live()
+		static MonoBehaviour[] Behaviours()
 		{
-			return objects.ToArray().SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray()).Where(b => b.live);
+			return objects.ToArray().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
 		}
 
 		static void PressButton()
