@@ -55,7 +55,7 @@ namespace UnityEngine
 		internal static System.Random generator = new System.Random(0);
 
 		/// <summary>The maximum is excluded.</summary>
-		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+		public static int Range(int min, int max) { return generator.Next(min, max); }
 
 		/// <summary>The maximum is included.</summary>
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
