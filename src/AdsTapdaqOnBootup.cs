@@ -15,8 +15,8 @@ public class AdsTapdaqOnBootup : MonoBehaviour {
 	float timeSinceStart;
 
 	void OnEnable () {
-		// When ads are removed no handlers are attached, and OnDisable checks the same flag so it
-		// never detaches what was not attached.
+		// When ads are removed no handlers are attached; OnDisable detaches them either way, as ads
+		// can be removed while this is enabled.
 		if(Prefs.GetBool("AdsRemoved") == false){
 			Tapdaq.hasInterstitialsAvailableForOrientation += DisplayInterstitialWhenAvailable;
 			Tapdaq.didCloseInterstitial += DidCloseInterstitial;
@@ -25,10 +25,8 @@ public class AdsTapdaqOnBootup : MonoBehaviour {
 	}
 
 	void OnDisable () {
-		if(Prefs.GetBool("AdsRemoved") == false){
-			Tapdaq.hasInterstitialsAvailableForOrientation -= DisplayInterstitialWhenAvailable;
-			Tapdaq.didCloseInterstitial -= DidCloseInterstitial;
-		}
+		Tapdaq.hasInterstitialsAvailableForOrientation -= DisplayInterstitialWhenAvailable;
+		Tapdaq.didCloseInterstitial -= DidCloseInterstitial;
 	}
 
 	void Update(){

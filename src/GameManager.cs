@@ -72,6 +72,8 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void OnEnable () {
+		// A doomed duplicate still gets OnEnable; it leaves the static warden on the first instance.
+		if(instance != this) return;
 		UnlockWardenScript = GetComponent<UnlockWarden>();
 		// Runs on every enable, before Start, so unlock state is current whenever the manager
 		// reactivates.

@@ -12,7 +12,7 @@ public class HeadController : MonoBehaviour {
 	private float lastSpawnPointHeight;
 
 	/// <summary>
-	/// Each prefab gets poolAmount instances; a type with all copies active falls through to later
+	/// Each prefab gets poolAmount instances; a type with all copies active falls through to the other
 	/// types' slots.
 	/// </summary>
 	public int poolAmount = 3;
@@ -80,11 +80,11 @@ public class HeadController : MonoBehaviour {
 		lastHeads.Dequeue();
 		// And inserter to the back of the Queue
 		lastHeads.Enqueue(randomHead);
-		// Searches from the chosen type's first slot to the end of the pool, not just that type's
+		// Searches from the chosen type's first slot round the whole pool, not just that type's
 		// slots.
-		for (int i = randomHead * poolAmount; i < poolAmount * headPrefabs.Length; i++) {
-			if (!pooledHeads[i].activeSelf) {
-				return pooledHeads[i];
+		for (int i = randomHead * poolAmount; i < randomHead * poolAmount + poolAmount * headPrefabs.Length; i++) {
+			if (!pooledHeads[i % pooledHeads.Length].activeSelf) {
+				return pooledHeads[i % pooledHeads.Length];
 			}
 		}
 		Debug.Log("NO MORE HEADS AVAILABLE! rand head = " + randomHead);
@@ -93,7 +93,7 @@ public class HeadController : MonoBehaviour {
 
 	void SpawnHead () {
 		GameObject head = GetHeadFromPool();
-		// GetHeadFromPool can return null when every later slot is busy.
+		// GetHeadFromPool can return null when every slot is busy.
 		head.SetActive(true);
 		head.transform.position = GetSpawnPosition();
 		if (head.transform.position.x < 0) { // Spawned left

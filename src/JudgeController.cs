@@ -111,9 +111,9 @@ public class JudgeController : MonoBehaviour
 
 			speakingAudioSource.GetOutputData (speakingAudioSamples, 0);
 
-			// Averages signed samples, so a waveform that swings evenly either side of zero can
-			// average near 0 and keep the mouth closed.
-			if (Mathf.Abs (speakingAudioSamples.Average ()) > 0.02f) 
+			// Averages the samples' sizes, so a waveform that swings either side of zero still opens
+			// the mouth.
+			if (speakingAudioSamples.Average (s => Mathf.Abs (s)) > 0.02f) 
 			{
 				mouth.enabled = true;
 			} 

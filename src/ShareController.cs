@@ -46,6 +46,7 @@ public class ShareController : MonoBehaviour {
 		screenshot.Apply ();
 
 		imgBytes = screenshot.EncodeToPNG();
+		Destroy (screenshot);
 		imgLength = (uint)imgBytes.Length;
 		// Time-stamped to the second, so two shares in the same second overwrite one file.
 		destination = Path.Combine(Application.persistentDataPath, DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
@@ -77,8 +78,7 @@ public class ShareController : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), textForSharing);
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), subjectTitle);
 
-			// The type says JPEG although the file is written as PNG.
-			intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 
 			// final intent
 			AndroidJavaClass unity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");

@@ -69,10 +69,12 @@ public class ShopController : MonoBehaviour
 	public void SetChosenTheme()
 	{
 		// A newly unlocked judge (id above 0) is shown once, then the flag is cleared; id 0 can
-		// never be flagged this way.
+		// never be flagged this way. The saved judge's preview is left for SetElements to remove,
+		// so the live judge below is made from the new judge's model.
 		if (Prefs.GetInt ("NewShopID") > 0) {
 			ChosenJudge = Prefs.GetInt ("NewShopID");
 			Prefs.SetInt ("NewShopID", 0);
+			judgeExample = null;
 		} else {
 			ChosenJudge = Prefs.GetInt ("ChosenJudge");
 		}

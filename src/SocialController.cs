@@ -25,11 +25,11 @@ public class SocialController : MonoBehaviour {
 
 	void Awake()
 	{
-		// Duplicates are destroyed, but the rest of Awake still runs on the duplicate before it
-		// goes.
+		// Duplicates are destroyed and go no further, so only the first instance signs in.
 		if (instance != null) 
 		{
 			Destroy (gameObject);
+			return;
 		} 
 		else 
 		{

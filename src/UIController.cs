@@ -10,6 +10,7 @@ public class UIController : MonoBehaviour
 
 	#region Private Fields
 	Dictionary<string , GameObject> uiCanvases;
+	Dictionary<string , Coroutine> pendingHides = new Dictionary<string, Coroutine>();
 	public static UIController instance;
 
 	#endregion
@@ -56,8 +57,11 @@ public class UIController : MonoBehaviour
 		if(uiCanvases[name].activeSelf)
 		{
 			Debug.Log("CANVAS ALREADY ACTIVE! name: " + name);
-			StopCoroutine(DelayedHideCanvas(name));
-			return;
+			// A pending hide is stopped and the intro plays again; otherwise nothing changes.
+			if(!pendingHides.ContainsKey(name))
+				return;
+			StopCoroutine(pendingHides[name]);
+			pendingHides.Remove(name);
 		}
 
 		uiCanvases[name].SetActive(true);
@@ -99,7 +103,7 @@ public class UIController : MonoBehaviour
 			anim.ResetTrigger("Intro");
 			anim.SetTrigger("Outro");
 
-			StartCoroutine(DelayedHideCanvas(name));
+			pendingHides[name] = StartCoroutine(DelayedHideCanvas(name));
 
 		}
 		else
@@ -116,6 +120,7 @@ public class UIController : MonoBehaviour
 
 		yield return new WaitForSeconds(delay);
 
+		pendingHides.Remove(name);
 		uiCanvases[name].SetActive(false);
 	}
 

@@ -54,6 +54,16 @@ public class ExtrasTests : GameTest
 	}
 
 	[Fact]
+	public void AScreenShownAgainWhileItHidesStaysShown()
+	{
+		Start();
+		UIController.instance.HideCanvas("UIMainMenu");
+		UIController.instance.ShowCanvas("UIMainMenu");
+		Run("wait 0.1");
+		Assert.True(Canvas("UIMainMenu").activeSelf);
+	}
+
+	[Fact]
 	public void BackClosesTheTopmostScreenFirst()
 	{
 		Start();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,21 @@ public class RoundTests : GameTest
 		Run("wait 0.15");
 		Assert.Equal("10", Text("UIGameplay", "Score"));
 		Assert.NotEqual(0f, GameManager.Instance.cameraShake.transform.position.x);
+	}
+
+	[Fact]
+	public void HeadsComeFromAnyFreeSlotOfThePool()
+	{
+		Start();
+		Run("click Play");
+		GameObject[] pool = HeadController.instance.pooledHeads;
+		for (int i = 3; i < pool.Length; i++)
+		{
+			pool[i].SetActive(true);
+			pool[i].transform.position = new Vector3(100f, 100f, 0f);
+		}
+		Run("wait 3.6");
+		Assert.Equal(2, pool.Take(3).Count(h => h.activeSelf));
 	}
 
 	[Fact]

@@ -13,6 +13,7 @@ public class ShopTests : GameTest
 		Start();
 		Run("click Shop");
 		Assert.Equal("MARIA", Shop.Name.text);
+		Assert.Equal("Judge Maria(Clone)", GameManager.JudgeControllerScript.Judge.name);
 		Assert.False(Prefs.GetBool(Prefs.NEW_IN_SHOP));
 		Run("click ShopClose", "click Shop");
 		Assert.Equal("WALTER", Shop.Name.text);

@@ -19,6 +19,15 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void AReloadedMainSceneLeavesTheFirstManagerInCharge()
+	{
+		Start();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("01-Main");
+		Run("wait 0.1");
+		Assert.True(GameManager.UnlockWardenScript != null);
+	}
+
+	[Fact]
 	public void MuteIsKeptAcrossStarts()
 	{
 		Start();
