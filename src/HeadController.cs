@@ -82,7 +82,7 @@ public class HeadController : MonoBehaviour {
 		lastHeads.Enqueue(randomHead);
 		// Searches from the chosen type's first slot round the whole pool, not just that type's
 		// slots.
-		for (int i = randomHead * poolAmount; i < randomHead * poolAmount + poolAmount * headPrefabs.Length; i++) {
+		for (int i = randomHead * poolAmount; i < randomHead * poolAmount + pooledHeads.Length; i++) {
 			if (!pooledHeads[i % pooledHeads.Length].activeSelf) {
 				return pooledHeads[i % pooledHeads.Length];
 			}
