@@ -18,9 +18,9 @@ public class AdsHeyzap : MonoBehaviour {
 	/// Listeners are kept in static fields so the delegates stay referenced after being handed to
 	/// the SDK.
 	/// </summary>
-	static Heyzap.HZBannerAd.AdDisplayListener listener;
-	static Heyzap.HZInterstitialAd.AdDisplayListener listener2;
-	static Heyzap.HZIncentivizedAd.AdDisplayListener listener3;
+	static Heyzap.HZBannerAd.AdDisplayListener bannerListener;
+	static Heyzap.HZInterstitialAd.AdDisplayListener interstitialListener;
+	static Heyzap.HZIncentivizedAd.AdDisplayListener rewardedVideoListener;
 
 	void Awake() {
 		instance = this;
@@ -70,7 +70,7 @@ public class AdsHeyzap : MonoBehaviour {
 	}
 
 	void SetUpBannerDisplayListener(){
-		listener = delegate (string adState, string adTag) {
+		bannerListener = delegate (string adState, string adTag) {
 			if (adState.Equals("loaded")) {
 				// The banner has successfully been loaded.  By default, the banner will be displayed.
 			}
@@ -86,11 +86,11 @@ public class AdsHeyzap : MonoBehaviour {
 			}
 		};
 
-		Heyzap.HZBannerAd.SetDisplayListener (listener);
+		Heyzap.HZBannerAd.SetDisplayListener (bannerListener);
 	}
 
 	void SetUpInterstitialDisplayListener(){
-		listener2 = delegate(string adState, string adTag) {
+		interstitialListener = delegate(string adState, string adTag) {
 			if (adState.Equals("show")) {
 				// Interstitial ad was shown.
 				if (AudioListener.volume == 1) {
@@ -142,11 +142,11 @@ public class AdsHeyzap : MonoBehaviour {
 			}
 		};
 
-		Heyzap.HZInterstitialAd.SetDisplayListener (listener2);
+		Heyzap.HZInterstitialAd.SetDisplayListener (interstitialListener);
 	}
 
 	void SetUpRewardedVideoListener(){
-		listener3 = delegate (string adState, string adTag){
+		rewardedVideoListener = delegate (string adState, string adTag){
 			if (adState.Equals("show")) {
 				// Same mute-and-freeze as the interstitial "show", sharing the same
 				// "wasSoundEnabled" key.
@@ -219,6 +219,6 @@ public class AdsHeyzap : MonoBehaviour {
 			}
 		};
 
-		Heyzap.HZIncentivizedAd.SetDisplayListener (listener3);
+		Heyzap.HZIncentivizedAd.SetDisplayListener (rewardedVideoListener);
 	}
 }
