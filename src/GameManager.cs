@@ -136,7 +136,6 @@ public class GameManager : MonoBehaviour {
 		IsWaitingForRetry = false;
 		IsGameStarted = false;
 		WasRetryUsed = false;
-		WasRetryUsed = false;
 		Score = 0;
 		// Level
 		currentLevel = 0;

@@ -25,7 +25,7 @@ public static class Prefs
 	public const string JUDGES_UNLOCKED = "JudgesUnlocked";
 	public const string GAMES_TO_RATE = "GamesToRate";
 	public const string RATED = "Rated";
-	public const string AUDO_RECORD = "AutoRecord";
+	public const string AUTO_RECORD = "AutoRecord";
 
 	//======================Judges=====================
 	public static void UnlockJudge(int judgeID)
