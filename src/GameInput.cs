@@ -47,7 +47,7 @@ public class GameInput : MonoBehaviour {
 
 				// Alternating on score parity swaps the judge's tap animation between left and
 				// right each point.
-				if ((int)GameManager.Instance.Score % 2 == 0) {
+				if (GameManager.Instance.Score % 2 == 0) {
 					GameManager.JudgeControllerScript.JudgeAnimator.Play ("TapLeft");
 
 				} else {

@@ -31,7 +31,7 @@ public class ShareController : MonoBehaviour {
 
 	public void ShareScore()
 	{
-		score = (int)GameManager.Instance.Score;
+		score = GameManager.Instance.Score;
 		textForSharing = string.Format (textForSharingTemplate, score);
 		StartCoroutine (takeScreenshot ());
 	}

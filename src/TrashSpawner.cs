@@ -45,7 +45,7 @@ public class TrashSpawner : MonoBehaviour
 
 	void UpdateTrashFrequency()
 	{
-		score = (int)GameManager.Instance.Score;
+		score = GameManager.Instance.Score;
 
 		if(score > 50)
 		{

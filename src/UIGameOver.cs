@@ -40,7 +40,7 @@ public class UIGameOver : MonoBehaviour
 
 		// The new-best flags show whenever the score equals the saved best, so tying an earlier
 		// best also shows them.
-		if((int)GameManager.Instance.Score == Prefs.GetInt("HighScore"))
+		if(GameManager.Instance.Score == Prefs.GetInt("HighScore"))
 		{
 			ShowNewBestFlags();
 		}

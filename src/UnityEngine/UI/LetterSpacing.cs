@@ -55,7 +55,7 @@ namespace UnityEngine.UI
 			Vector3 letterOffset;
 			// Spacing is in hundredths of the font size: spacing 10 at size 40 adds 4 units
 			// between letters.
-			float letterSpacing = (float)(spacing * text.fontSize / 100f);
+			float letterSpacing = spacing * text.fontSize / 100f;
 			float alignmentFactor = 0;
 			int glyphIdx = 0;
 
@@ -84,7 +84,7 @@ namespace UnityEngine.UI
 
 				// Shifts the line back so alignment holds: centred 5-letter line at 4 units gives
 				// (5-1)*4*0.5 = 8 units left.
-				float lineOffset = ((float)line.Length - 1) * letterSpacing * alignmentFactor;
+				float lineOffset = (line.Length - 1) * letterSpacing * alignmentFactor;
 
 				// Assumes each character yields exactly 6 vertices in stream order; rich text tags
 				// or missing glyphs would break the mapping.
